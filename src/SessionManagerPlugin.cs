@@ -1,7 +1,9 @@
 using torneTec.Engineering.Utilities.InstallBuilder.SessionManagerPlugin.Products;
+using torneTec.Engineering.Utilities.InstallBuilder.SessionManagerPlugin.Support.InstallationSettings;
 using torneTec.SessionManagerInterfaces;
 using torneTec.SessionManagerInterfaces.Enums;
 using torneTec.SessionManagerInterfaces.Plugins;
+using torneTec.SessionManagerInterfaces.Support;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -42,6 +44,19 @@ namespace torneTec.Engineering.Utilities.InstallBuilder.SessionManagerPlugin
 
         public object GetInformation(object query)
         {
+            var supportServices = query as IServiceProvider;
+            if (supportServices != null)
+            {
+                var rs = SessionManager.InstallationSets.Where(set => set.RootDirectory == InstallationSetRoot.FullName).FirstOrDefault();
+                return new List<ISupportInformation>
+                {
+                    new CommonRegistryInfo(supportServices),
+                    new SetupConfigFile(InstallationSetRoot.FullName, supportServices),
+                    new SetupInformationFile(InstallationSetRoot.FullName, supportServices),
+                    new SetupLogFiles((rs != null) ? rs.InstallationGuid : string.Empty, supportServices)
+                };
+            }
+
             return null;
         }
 

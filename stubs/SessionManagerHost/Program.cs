@@ -1,5 +1,6 @@
 // Plain stand-in for the torneTec Session Manager program: runs one command of the host on the plug-in.
 using torneTec.SessionManagerInterfaces.Plugins;
+using torneTec.SessionManagerInterfaces.Support;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,7 +10,7 @@ namespace torneTec.SessionManagerHost
 {
     public static class Program
     {
-        private static readonly string[] Options = { "--release", "--rtt" };
+        private static readonly string[] Options = { "--release", "--guid", "--rtt" };
 
         public static int Main(string[] args)
         {
@@ -25,16 +26,17 @@ namespace torneTec.SessionManagerHost
 
             string command = words.Count > 1 ? words[1] : null;
             bool withName = command == "product";
-            if (words.Count != (withName ? 3 : 2) || !File.Exists(words[0]) || !new[] { "status", "activate", "deactivate", "product" }.Contains(command))
+            if (words.Count != (withName ? 3 : 2) || !File.Exists(words[0]) || !new[] { "status", "activate", "deactivate", "product", "support" }.Contains(command))
             {
-                Console.Error.WriteLine("usage: SessionManagerHost.exe <plug-in dll> status|activate|deactivate|product NAME [--release R] [--rtt V]");
+                Console.Error.WriteLine("usage: SessionManagerHost.exe <plug-in dll> status|activate|deactivate|product NAME|support [--release R] [--guid G] [--rtt V]");
                 return 2;
             }
 
-            string release, rttVersion;
+            string release, guid, rttVersion;
             options.TryGetValue("--release", out release);
+            options.TryGetValue("--guid", out guid);
             options.TryGetValue("--rtt", out rttVersion);
-            var sessionManager = new SessionManager(Path.GetFullPath(words[0]), release, rttVersion);
+            var sessionManager = new SessionManager(Path.GetFullPath(words[0]), release, guid, rttVersion);
             foreach (var set in sessionManager.InstallationSets)
                 Console.WriteLine("Installation set {0}: {1} {2}, active: {3}", set.RootDirectory, set.Type, set.Version, set.IsActive);
 
@@ -71,6 +73,19 @@ namespace torneTec.SessionManagerHost
                     var matlabDependent = product as IMatlabDependentProduct;
                     if (matlabDependent != null)
                         Console.WriteLine("ProductConfigurationFolder: {0}", matlabDependent.GetProductConfigurationFolder());
+                    break;
+                case "support":
+                    foreach (var item in (IEnumerable<ISupportInformation>)plugin.GetInformation(new SupportServices()))
+                    {
+                        var collect = item as ICollectSupportInformation;
+                        if (collect != null)
+                            collect.CollectNow();
+                        Console.WriteLine("== {0}: {1}", item.Category, item.DisplayName);
+                        Console.WriteLine(item.Documentation);
+                        Console.WriteLine(item.DisplayRepresentation);
+                        Console.WriteLine("Files: {0}", string.Join(", ", item.Files));
+                        Console.WriteLine(item.XMLRepresentation);
+                    }
                     break;
             }
             return 0;

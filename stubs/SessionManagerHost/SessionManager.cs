@@ -19,6 +19,7 @@ namespace torneTec.SessionManagerHost
         public InstallationSetKind Type { get; set; }
         public bool IsActive { get; set; }
         public IEnumerable<string> Products { get; set; }
+        public string InstallationGuid { get; set; }
     }
 
     public class SessionManager : ISessionManager
@@ -27,12 +28,13 @@ namespace torneTec.SessionManagerHost
         private readonly List<torneTec.SessionManagerInterfaces.IInstallationSet> installationSets = new List<torneTec.SessionManagerInterfaces.IInstallationSet>();
 
         /// <param name="release">Release of the plug-in's own installation set; null: the set is unknown to the host.</param>
+        /// <param name="guid">InstallationGuid of the plug-in's own installation set.</param>
         /// <param name="rttVersion">Version of an active RealTimeTargetSystems set; null: there is none.</param>
-        public SessionManager(string pluginPath, string release, string rttVersion)
+        public SessionManager(string pluginPath, string release, string guid, string rttVersion)
         {
             this.pluginPath = pluginPath;
             if (release != null)
-                installationSets.Add(new InstallationSet { RootDirectory = new FileInfo(pluginPath).Directory.Parent.Parent.FullName, Release = release, Version = release, Type = InstallationSetKind.Product, IsActive = true, Products = new[] { "MatlabUserScripts" } });
+                installationSets.Add(new InstallationSet { RootDirectory = new FileInfo(pluginPath).Directory.Parent.Parent.FullName, Release = release, Version = release, Type = InstallationSetKind.Product, IsActive = true, Products = new[] { "MatlabUserScripts" }, InstallationGuid = guid });
             if (rttVersion != null)
                 installationSets.Add(new InstallationSet { RootDirectory = "RealTimeTargetSystems " + rttVersion, Release = rttVersion, Version = rttVersion, Type = InstallationSetKind.RealTimeTargetSystems, IsActive = true, Products = new[] { "RealTimeTargetSystems" } });
         }

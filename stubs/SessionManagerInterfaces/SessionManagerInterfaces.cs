@@ -18,6 +18,7 @@ namespace torneTec.SessionManagerInterfaces
         InstallationSetKind Type { get; }
         bool IsActive { get; }
         IEnumerable<string> Products { get; }
+        string InstallationGuid { get; }
     }
 
     public interface IProductStartupInfo

@@ -23,9 +23,9 @@ namespace torneTec.Engineering.Utilities.InstallBuilder.SessionManagerPlugin.Tes
         }
 
         /// <summary>Loads the plug-in through the stand-in host, with the host's installation sets as its command line gives them.</summary>
-        public IInstallationSet Load(string release, string rttVersion)
+        public IInstallationSet Load(string release, string rttVersion, string guid = null)
         {
-            return new SessionManager(Path.Combine(PluginFolder, "SessionManagerPlugin.dll"), release, rttVersion).LoadPlugin();
+            return new SessionManager(Path.Combine(PluginFolder, "SessionManagerPlugin.dll"), release, guid, rttVersion).LoadPlugin();
         }
 
         /// <summary>Removes what a test laid out beside the plug-in.</summary>
