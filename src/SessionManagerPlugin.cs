@@ -47,13 +47,13 @@ namespace torneTec.Engineering.Utilities.InstallBuilder.SessionManagerPlugin
             var supportServices = query as IServiceProvider;
             if (supportServices != null)
             {
-                var rs = SessionManager.InstallationSets.Where(set => set.RootDirectory == InstallationSetRoot.FullName).FirstOrDefault();
+                var ownInstallationSet = SessionManager.InstallationSets.Where(set => set.RootDirectory == InstallationSetRoot.FullName).FirstOrDefault();
                 return new List<ISupportInformation>
                 {
                     new CommonRegistryInfo(supportServices),
                     new SetupConfigFile(InstallationSetRoot.FullName, supportServices),
                     new SetupInformationFile(InstallationSetRoot.FullName, supportServices),
-                    new SetupLogFiles((rs != null) ? rs.InstallationGuid : string.Empty, supportServices)
+                    new SetupLogFiles((ownInstallationSet != null) ? ownInstallationSet.InstallationGuid : string.Empty, supportServices)
                 };
             }
 
@@ -151,9 +151,9 @@ namespace torneTec.Engineering.Utilities.InstallBuilder.SessionManagerPlugin
                 catch (Exception) { return false; }
 
                 //Find out corresponding release name
-                var rs =
+                var ownInstallationSet =
                     SessionManager.InstallationSets.Where(set => set.RootDirectory == InstallationSetRoot.FullName).FirstOrDefault();
-                myReleaseVersion = (rs != null) ? rs.Release : string.Empty;
+                myReleaseVersion = (ownInstallationSet != null) ? ownInstallationSet.Release : string.Empty;
 
                 //Find corresponding release instance
                 releaseInstallationSet =
